@@ -80,7 +80,7 @@ namespace BasicTasks
 
         static void Main(string[] args)
         {
-            Console.Write("\n  Demonnameating .Net Tasks");
+            Console.Write("\n  Demonstrating .Net Tasks");
             Console.Write("\n ==========================\n");
 
             Console.Write("\n  in main: ThreadID = {0}\n",
