@@ -12,7 +12,7 @@ namespace BasicTasks.Tests
         [Fact]
         public void MainRunsAllEightExamples()
         {
-            var output = new StringWriter();
+            StringWriter output = new StringWriter();
             TextWriter saved = Console.Out;
             Console.SetOut(output);
             try
