@@ -99,7 +99,7 @@ namespace BasicTasks
             int someMoreTime = 100;
             Action<string> act = (string name) => dt.callback(name);
             Task x = Task.Factory.StartNew(() => dt.method("t2", someTime))
-                           .ContinueWith(antecendent => act("t2"));
+                           .ContinueWith(antecedent => act("t2"));
 
             //----< Example 3 >----------------------------------
 
