@@ -92,13 +92,13 @@ namespace BasicTasks
             //----< Example 1 >----------------------------------
 
             int someTime = 200;
-            Task w = Task.Run(() => dt.method("t1", someTime));
+            Task t1 = Task.Run(() => dt.method("t1", someTime));
 
             //----< Example 2 >----------------------------------
 
             int someMoreTime = 100;
             Action<string> act = (string name) => dt.callback(name);
-            Task x = Task.Factory.StartNew(() => dt.method("t2", someTime))
+            Task t2 = Task.Factory.StartNew(() => dt.method("t2", someTime))
                            .ContinueWith(antecedent => act("t2"));
 
             //----< Example 3 >----------------------------------
@@ -106,44 +106,44 @@ namespace BasicTasks
             Func<string, int, int> func
                 = (string name, int time) => dt.methodWithResult(name, time);
             dt.printDivider("t3");
-            Task<int> y = Task<int>.Factory.StartNew(() => func("t3", someMoreTime));
-            int z = y.Result;
-            Console.Write("\n  blocking access to result from {0} produced value {1}", "t3", z);
+            Task<int> t3 = Task<int>.Factory.StartNew(() => func("t3", someMoreTime));
+            int t3Result = t3.Result;
+            Console.Write("\n  blocking access to result from {0} produced value {1}", "t3", t3Result);
             dt.printDivider("t3");
 
             //----< Example 4 >----------------------------------
 
             Action<string, int> actWithResult =
               (string name, int time) => dt.callbackTakesResult(name, time);
-            Task aa = Task<int>.Factory.StartNew(() => func("t4", someMoreTime))
+            Task t4 = Task<int>.Factory.StartNew(() => func("t4", someMoreTime))
                            .ContinueWith(antecedent => actWithResult("t4", antecedent.Result));
 
             //----< Example 5 >----------------------------------
 
-            Task ab = new Task(() => dt.method("t5", 50));
-            ab.Start();
+            Task t5 = new Task(() => dt.method("t5", 50));
+            t5.Start();
 
             //----< Example 6 >----------------------------------
 
-            Task ac = new Task(() => dt.method("t6", 100));
-            ac.Start();
+            Task t6 = new Task(() => dt.method("t6", 100));
+            t6.Start();
 
             //----< Example 7 >----------------------------------
 
             string taskName = "t7";
             int sleepTime = 100;
-            Task<int> ad = new Task<int>(() => dt.methodWithResult(taskName, sleepTime));
-            ad.Start();
-            int threadId = ad.Result;
+            Task<int> t7 = new Task<int>(() => dt.methodWithResult(taskName, sleepTime));
+            t7.Start();
+            int threadId = t7.Result;
             Console.Write("\n  Task t7 ran on thread {0}", threadId);
 
             //----< Example 8 >----------------------------------
 
-            Task ae = dt.DoWorkAsync(dt, "t8", 100);
+            Task t8 = dt.DoWorkAsync(dt, "t8", 100);
 
             //----< wait on tasks to complete >------------------
 
-            Task[] tasks = { w, x, aa, ab, ac, ad, ae };
+            Task[] tasks = { t1, t2, t4, t5, t6, t7, t8 };
             Task.WaitAll(tasks);
             Console.Write("\n\n");
         }
