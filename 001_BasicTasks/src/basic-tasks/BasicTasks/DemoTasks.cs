@@ -134,8 +134,8 @@ namespace BasicTasks
             int sleepTime = 100;
             Task<int> t7 = new Task<int>(() => dt.methodWithResult(taskName, sleepTime));
             t7.Start();
-            int threadId = t7.Result;
-            Console.Write("\n  Task t7 ran on thread {0}", threadId);
+            int t7Result = t7.Result;
+            Console.Write("\n  Task t7 ran on thread {0}", t7Result);
 
             //----< Example 8 >----------------------------------
 
